@@ -1,0 +1,75 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Runs the seventh level. Space lights the match and lets it be carried, and the prompt shows
+/// after ten idle seconds. LevelComplete plays levelDone without looping, hides yourThing and plays
+/// theLevel's animation.
+/// </summary>
+public class Level7 : MonoBehaviour {
+
+	private bool levelStarted = false, levelComplete = false;
+	public GameObject yourThing, theLevel;
+	public GameObject spaceText;
+	private float startTime;
+	public Match match;
+	public Wick wick;
+	public AudioClip levelDone;
+
+	// Use this for initialization
+	void Start () {
+		spaceText.SetActive (false);
+		startTime = Time.time;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if (!levelStarted && Input.GetKeyDown (KeyCode.Space)) {
+			levelStarted = true;
+			if(!match.isLit){
+				match.LightMatch();
+				match.canCarry = true;
+			}
+			spaceText.SetActive (false);
+		}
+		// Time.time counts from game start, so startTime from Start keeps the ten-second delay
+		// relative to this scene.
+		if(!levelStarted && Time.time - startTime > 10f){
+			spaceText.SetActive(true);
+		}
+		// Once levelDone has finished, the wick goes out and the camera fades, and level8 loads
+		// one second later.
+		if (levelComplete && !audio.isPlaying) {
+			wick.GoOut();
+			iTween.CameraFadeTo(1f, 1f);
+			StartCoroutine(LoadNextLevel());
+		}
+	}
+
+	public void RemoveEgo(){
+		yourThing.SetActive (false);
+	}
+	
+	public void Explode(){
+		theLevel.animation.Play ();
+	}
+	
+	public void DoneIntro(){
+
+	}
+	
+	IEnumerator LoadNextLevel(){
+		yield return new WaitForSeconds(1f);
+		Application.LoadLevel("level8");
+	}
+	
+	public void LevelComplete(){
+		levelComplete = true;
+		audio.Stop ();
+		audio.clip = levelDone;
+		audio.loop = false;
+		audio.Play ();
+		RemoveEgo();
+		Explode ();
+	}
+}

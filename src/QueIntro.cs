@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class QueIntro : MonoBehaviour {
+	
+	public void DoneIntro(){
+			
+	
+	}
+}
