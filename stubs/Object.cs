@@ -74,8 +74,12 @@ namespace UnityEngine {
 			return null;
 		}
 
-		public T AddComponent<T>() where T : Component, new() {
-			T c = new T();
+		public T AddComponent<T>() where T : Component {
+			return (T)AddComponent(typeof(T));
+		}
+
+		public Component AddComponent(Type type){
+			Component c = (Component)Activator.CreateInstance(type);
 			c.gameObject = this;
 			components.Add(c);
 			return c;
