@@ -39,6 +39,11 @@ namespace UnityEngine {
 		public static void Frame(){
 			frameCount++;
 			Time.time = frameCount * Time.deltaTime;
+			// A scene that the host loads between frames takes this frame, so the old scene runs no more.
+			if(levelToLoad != null){
+				Load();
+				return;
+			}
 
 			foreach(MonoBehaviour b in Behaviours()){
 				if(!b.started && Runs(b)){
