@@ -36,6 +36,7 @@ public class Level1 : MonoBehaviour {
 		// Waits for the non-looping clip from LevelComplete to end, then puts out the wick and
 		// fades the camera, and level2 loads one second later.
 		if (levelComplete && !audio.isPlaying) {
+			levelComplete = false;
 			wick.GoOut();
 			iTween.CameraFadeTo(1f, 1f);
 			StartCoroutine(LoadNextLevel());

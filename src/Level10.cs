@@ -48,6 +48,7 @@ public class Level10 : MonoBehaviour {
 			spaceText.SetActive(true);
 		}
 		if (levelComplete && !audio.isPlaying) {
+			levelComplete = false;
 			for(int i=0; i<10; i++){
 				Wick wick = wicks[i];
 				wick.GoOut ();

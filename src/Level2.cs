@@ -40,6 +40,7 @@ public class Level2 : MonoBehaviour {
 		// Once levelDone stops playing, the wick goes out and the camera fades, and level3 loads
 		// one second later.
 		if (levelComplete && !audio.isPlaying) {
+			levelComplete = false;
 			wick.GoOut();
 			iTween.CameraFadeTo(1f, 1f);
 			StartCoroutine(LoadNextLevel());

@@ -40,6 +40,7 @@ public class Level3 : MonoBehaviour {
 		// Waits until the non-looping levelDone clip ends, then puts out the wick, fades the
 		// camera, and loads level4 a second later.
 		if (levelComplete && !audio.isPlaying) {
+			levelComplete = false;
 			wick.GoOut();
 			iTween.CameraFadeTo(1f, 1f);
 			StartCoroutine(LoadNextLevel());

@@ -39,6 +39,7 @@ public class Level4 : MonoBehaviour {
 		// After the levelDone clip ends, the wick goes out and the camera fades to opaque over one
 		// second, and level5 loads once the wait ends.
 		if (levelComplete && !audio.isPlaying) {
+			levelComplete = false;
 			wick.GoOut();
 			iTween.CameraFadeTo(1f, 1f);
 			StartCoroutine(LoadNextLevel());

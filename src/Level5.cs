@@ -40,6 +40,7 @@ public class Level5 : MonoBehaviour {
 		// When the levelDone clip finishes, the wick goes out and the camera fades, and level6
 		// loads one second later.
 		if (levelComplete && !audio.isPlaying) {
+			levelComplete = false;
 			wick.GoOut();
 			iTween.CameraFadeTo(1f, 1f);
 			StartCoroutine(LoadNextLevel());

@@ -39,6 +39,7 @@ public class Level6 : MonoBehaviour {
 		// Waits for the non-looping levelDone clip to end, then puts out the wick, fades the
 		// camera, and loads level7 a second later.
 		if (levelComplete && !audio.isPlaying) {
+			levelComplete = false;
 			wick.GoOut();
 			iTween.CameraFadeTo(1f, 1f);
 			StartCoroutine(LoadNextLevel());

@@ -40,6 +40,7 @@ public class Level7 : MonoBehaviour {
 		// Once levelDone has finished, the wick goes out and the camera fades, and level8 loads
 		// one second later.
 		if (levelComplete && !audio.isPlaying) {
+			levelComplete = false;
 			wick.GoOut();
 			iTween.CameraFadeTo(1f, 1f);
 			StartCoroutine(LoadNextLevel());

@@ -38,6 +38,7 @@ public class Level8 : MonoBehaviour {
 		// The exit waits until the levelDone clip set by LevelComplete stops playing, then the
 		// wick goes out and the camera fades.
 		if (levelComplete && !audio.isPlaying) {
+			levelComplete = false;
 			wick.GoOut();
 			iTween.CameraFadeTo(1f, 1f);
 			StartCoroutine(LoadNextLevel());

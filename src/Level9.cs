@@ -50,6 +50,7 @@ public class Level9 : MonoBehaviour {
 			
 			
 			if(!audio.isPlaying){
+				levelComplete = false;
 				wick.GoOut();
 				iTween.CameraFadeTo(1f, 1f);
 				

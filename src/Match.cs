@@ -112,10 +112,10 @@ public class Match : MonoBehaviour {
 		
 		delta = transform.position - lastPosition;
 		
-		if(delta.x > flameShakeThreshold || delta.y > flameShakeThreshold){
+		if(isLit && (Mathf.Abs(delta.x) > flameShakeThreshold || Mathf.Abs(delta.y) > flameShakeThreshold)){
 			Extinguish();
 		}
-		else if( delta.x > flameShakeThreshold*.75f || delta.y > flameShakeThreshold*.75f){
+		else if( Mathf.Abs(delta.x) > flameShakeThreshold*.75f || Mathf.Abs(delta.y) > flameShakeThreshold*.75f){
 				flame.startLifetime = originalFlameLifetime*.5f;
 				flame.startSize = originalFlameSize*.5f; 
 				flame.emissionRate = originalFlameEmitRate*.5f;
@@ -126,7 +126,7 @@ public class Match : MonoBehaviour {
 				
 			}
 		
-		else if( delta.x > flameShakeThreshold*.5f || delta.y > flameShakeThreshold*.5f){
+		else if( Mathf.Abs(delta.x) > flameShakeThreshold*.5f || Mathf.Abs(delta.y) > flameShakeThreshold*.5f){
 				flame.startLifetime = originalFlameLifetime*.25f;
 				flame.startSize = originalFlameSize*.25f; 
 				flame.emissionRate = originalFlameEmitRate*.25f;
@@ -136,7 +136,7 @@ public class Match : MonoBehaviour {
 				flameLight.range = originalFlameLightRange*.25f;
 			}
 		
-		else if( delta.x > flameShakeThreshold*.25f || delta.y > flameShakeThreshold*.25f){
+		else if( Mathf.Abs(delta.x) > flameShakeThreshold*.25f || Mathf.Abs(delta.y) > flameShakeThreshold*.25f){
 				flame.startLifetime = originalFlameLifetime*.1f;
 				flame.startSize = originalFlameSize*.1f; 
 				flame.emissionRate = originalFlameEmitRate*.1f;
@@ -153,7 +153,7 @@ public class Match : MonoBehaviour {
 			flame.startSize = originalFlameSize; 
 			flame.startColor = originalFlameColor;
 			flame.emissionRate = originalFlameEmitRate;
-			flameLight.range = originalFlameLightRange;
+			lightFlicker();
 		}
 		
 		lastPosition = transform.position;

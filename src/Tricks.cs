@@ -69,7 +69,7 @@ public class Tricks : MonoBehaviour {
 	
 	void RotateOverTime(){
 		
-		transform.Rotate(new Vector3(xRotationAngles+=(rotateSpeed*Time.deltaTime),yRotationAngles+=(rotateSpeed*Time.deltaTime),zRotationAngles+=(rotateSpeed* Time.deltaTime)));
+		transform.eulerAngles = new Vector3(xRotationAngles+=(rotateSpeed*Time.deltaTime),yRotationAngles+=(rotateSpeed*Time.deltaTime),zRotationAngles+=(rotateSpeed* Time.deltaTime));
 			
 	}
 	
@@ -88,7 +88,7 @@ public class Tricks : MonoBehaviour {
 		}
 		else{
 			
-			renderer.material.color = Color.Lerp(colorA, colorB, 1);
+			renderer.material.color = Color.Lerp(colorA, colorB, Mathf.PingPong(Time.time, lerpTime) / lerpTime);
 			
 		}
 		

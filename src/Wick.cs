@@ -45,6 +45,7 @@ public class Wick : MonoBehaviour {
 	public void GoOut(){
 		flame.enableEmission = false;
 		flameOut.enableEmission = true;
+		flameLight.enabled = false;
 		
 		flameOut.Emit(1024);
 		

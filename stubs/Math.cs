@@ -73,6 +73,10 @@ namespace UnityEngine {
 
 	public static class Mathf {
 
+		public static float Abs(float value){
+			return Math.Abs(value);
+		}
+
 		public static float Clamp01(float value){
 			return value < 0 ? 0 : value > 1 ? 1 : value;
 		}

@@ -189,16 +189,6 @@ namespace UnityEngine {
 			get { return parentTransform == null ? localPosition : parentTransform.position + localPosition; }
 			set { localPosition = parentTransform == null ? value : value - parentTransform.position; }
 		}
-
-		public void Rotate(Vector3 eulers){
-			Vector3 e = eulerAngles + eulers;
-			eulerAngles = new Vector3(Wrap(e.x), Wrap(e.y), Wrap(e.z));
-		}
-
-		private static float Wrap(float angle){
-			angle %= 360f;
-			return angle < 0 ? angle + 360f : angle;
-		}
 	}
 
 	public class Behaviour : Component {

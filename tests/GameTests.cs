@@ -69,6 +69,7 @@ public class GameTests {
 		string output = Play("level10", "press Space\ndrag 0 0 10.5 0 5\nwait 3\nlook\nwait 3.5\n");
 		Assert.Equal(1, Count(output, "complete level 10"));
 		Assert.Equal(10, Regex.Matches(output, @"^wick\d+ flameOut .* particles on", RegexOptions.Multiline).Count);
+		Assert.DoesNotMatch(@"wick\d+ light .* light on", output);
 		Assert.EndsWith("scene level1", output.TrimEnd());
 		// The match burns out after the game is complete, which loses nothing.
 		Assert.DoesNotContain("level lost", output);
@@ -91,6 +92,9 @@ public class GameTests {
 		Assert.DoesNotContain("level lost", carried);
 
 		Assert.Contains("level lost", Play("level2", "press Space\ndrag 0 0 20 0 1\n"));
+		Assert.Contains("level lost", Play("level2", "press Space\ndrag 0 0 -20 0 1\n"));
+		// An unlit match pushed as fast is not put out.
+		Assert.DoesNotContain("level lost", Play("level6", "hold RightArrow 2.5\n"));
 	}
 
 	[Fact]
@@ -105,7 +109,8 @@ public class GameTests {
 			Input.SetMouse(Camera.main.WorldToScreenPoint(new Vector3(x, 0)), true);
 			Application.Frame();
 			Assert.Equal(step[1], match.flame.startSize, 3);
-			Assert.Equal(10 * step[1], match.flameLight.range, 3);
+			float flicker = step[0] == 0 ? Mathf.PingPong(Time.time, .5f) + .5f : 1;
+			Assert.Equal(10 * step[1] * flicker, match.flameLight.range, 3);
 		}
 		Input.SetMouse(Camera.main.WorldToScreenPoint(new Vector3(x + 0.21f, 0)), true);
 		Application.Frame();
@@ -163,6 +168,15 @@ public class GameTests {
 		Assert.NotEqual("(0.0, 0.0, 0.0)", tricks[0][2]);
 		for(int i = 0; i < 3; i++)
 			Assert.NotEqual(tricks[0][i], tricks[1][i]);
+		Assert.Equal("(90.0, 90.0, 90.0)", tricks[1][2]);
+
+		// Without random colours the colour blends between colorA and colorB.
+		Tricks script = GameObject.Find("tricks").GetComponent<Tricks>();
+		script.useRandomColors = false;
+		Application.Frame();
+		Color blend = script.renderer.material.color;
+		Application.Frame();
+		Assert.NotEqual(blend, script.renderer.material.color);
 	}
 
 	[Fact]
