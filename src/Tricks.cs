@@ -77,11 +77,11 @@ public class Tricks : MonoBehaviour {
 		
 		if(useRandomColors){
 			Color newColor;
-			float randomNumber = Random.value;
-			float number2 = Random.value;
-			float number3 = Random.value;
+			float red = Random.value;
+			float green = Random.value;
+			float blue = Random.value;
 			
-			newColor = new Color(randomNumber, number2, number3);
+			newColor = new Color(red, green, blue);
 			
 			renderer.material.color  = newColor;
 			

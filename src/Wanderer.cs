@@ -143,9 +143,9 @@ public class Wanderer : MonoBehaviour {
 			
 			Debug.Log("hit " + c.transform.name +" at " + Time.time);
 			
-			MatchHead magic = c.gameObject.GetComponent<MatchHead>();
+			MatchHead otherMatchHead = c.gameObject.GetComponent<MatchHead>();
 			
-			if(!magic.isLit){
+			if(!otherMatchHead.isLit){
 				Debug.Log("gonna light it");
 				
 				c.transform.parent.gameObject.SendMessage("LightMatch", SendMessageOptions.DontRequireReceiver);
