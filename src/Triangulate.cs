@@ -109,8 +109,6 @@ public class Triangulate {
 		
 		int count = 2 * nv;
 		
-		int m = 0;
-		
 		for(int v=nv-1; nv>2; ) 
 		{
 			// Returns false after 2*nv tries without an ear, so a contour with no clippable ear
@@ -136,7 +134,6 @@ public class Triangulate {
 				result.Add(c);
 				result.Add(b);
 				result.Add(a);
-				m++;
 				
 				for(s=v,t=v+1;t<nv;s++,t++)
 					V[s] = V[t]; 
